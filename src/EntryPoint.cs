@@ -2,7 +2,6 @@ using BepInEx;
 using BepInEx.Unity.IL2CPP;
 using BepInEx.Unity.IL2CPP.Hook;
 using Il2CppInterop.Runtime;
-using Il2CppInterop.Runtime.Attributes;
 using Il2CppInterop.Runtime.Runtime;
 using System;
 using HarmonyLib;
@@ -84,7 +83,7 @@ internal static class Logger2
     public static void Info(object data) => _logger.LogMessage(Format(data));
 
     // Verbose log for extra logs that might impact log file size too much for default play
-    public static  void Verbose(object data) { }
+    public static  void Verbose(object data) => _logger.LogDebug(Format(data));
 
     // Developer/Dev-mode logs
     public static void Debug(object data) => _logger.LogDebug(Format(data));

@@ -4,8 +4,6 @@ using HarmonyLib;
 using GameData;
 using UnityEngine;
 using Enemies;
-using UnityEngine.AddressableAssets;
-using Agents;
 using LevelGeneration;
 using Il2CppSystem.Collections.Generic;
 
