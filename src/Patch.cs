@@ -93,7 +93,7 @@ public class Patch
         Builder.HostIDSeedRandom.SeedDebugger.GenerateChecksum(Builder.CombinedCheckSum);
         Builder.SessionSeedRandom.SeedDebugger.GenerateChecksum(Builder.CombinedCheckSum);
 
-        Builder.CombinedCheckSum.Insert = XXHashing.XXHash.Checksum;
+        Builder.CombinedCheckSum.Insert(XXHashing.XXHash.Checksum);
         Logger2.Debug($"{__instance.m_currentBatchName} :: TOTAL CHECKSUM: {Builder.CombinedCheckSum.Checksum}");
     }
 }

@@ -74,15 +74,12 @@ namespace LevelGeneration
         public ulong Checksum { get; private set; } = 14695981039346656037;
 
         // Each value folds into the running checksum, so the order of inserts matters.
-        public uint Insert
-        {
-            set => Checksum = (Checksum ^ value) * 1099511628211;
-        }
+        public void Insert(uint value) => Checksum = (Checksum ^ value) * 1099511628211;
     }
 
     public record SeedDebugger(uint Seed)
     {
-        public void GenerateChecksum(ChecksumGenerator_64 checksum) => checksum.Insert = Seed;
+        public void GenerateChecksum(ChecksumGenerator_64 checksum) => checksum.Insert(Seed);
     }
 
     public record SeededRandom(uint Seed)
