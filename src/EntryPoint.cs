@@ -24,7 +24,7 @@ public class EntryPoint : BasePlugin
         // Detours the generic AssetShardManager.GetLoadedAsset specialised for UnityEngine.Object
         // with parameters string and bool; s_Original receives the untouched method and is never
         // called here.
-        PaymentsProcessedThroughTheLoanPaymentCenterBefore900pm = Il2CppAPI.CreateGenericDetour<AssetShardManager, d_GetLoadedAsset>("GetLoadedAsset", "T", new string[] { "string", "bool" }, new Type[] { typeof(UnityEngine.Object) }, s_Patch, out s_Original);
+        s_Detour = Il2CppAPI.CreateGenericDetour<AssetShardManager, d_GetLoadedAsset>("GetLoadedAsset", "T", new string[] { "string", "bool" }, new Type[] { typeof(UnityEngine.Object) }, s_Patch, out s_Original);
     }
 
     /// <summary>
@@ -39,7 +39,7 @@ public class EntryPoint : BasePlugin
     /// </summary>
     private static unsafe d_GetLoadedAsset s_Patch = Patch_GetLoadedAsset;
 
-    private static INativeDetour PaymentsProcessedThroughTheLoanPaymentCenterBefore900pm;
+    private static INativeDetour s_Detour;
 
     public static unsafe IntPtr Patch_GetLoadedAsset(IntPtr assetPathPtr, bool forceAssetDatabase, Il2CppMethodInfo* methodInfo)
     {
