@@ -56,11 +56,9 @@ public class EntryPoint : BasePlugin
             return IntPtr.Zero;
         }
 
-        var obj = AssetShardManager.s_loadedAssetsLookup[assetPath];
-
         // Returns the native pointer of the stored object, the value the original method would
         // hand back.
-        return obj.Pointer;
+        return AssetShardManager.s_loadedAssetsLookup[assetPath].Pointer;
     }
 
     private Harmony m_Harmony;

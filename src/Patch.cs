@@ -65,9 +65,7 @@ public class Patch
             }
             else
             {
-                var cPrefabTransform = map[cPrefabDef.Align];
-
-                var go2 = UnityEngine.Object.Instantiate(cPrefabDef.Prefab, cPrefabTransform, false);
+                var go2 = UnityEngine.Object.Instantiate(cPrefabDef.Prefab, map[cPrefabDef.Align], false);
                 // ScaleTweak replaces any scale the prefab had, applied uniformly on all three
                 // axes.
                 go2.transform.localScale = Vector3.one * cPrefabDef.ScaleTweak;
